@@ -112,7 +112,7 @@ public class GangsterCS : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-		if(GameData.gameState!=GameState.Run || Player.bGameOver){
+		if(GameData.gameState!=GameState.GAMEPLAY || Player.bGameOver){
 			if(man)
 			{
 				man.Stop();

@@ -415,3 +415,41 @@ public class Juji4SoundController : MonoBehaviour
 
     }
 }
+//------------------------------------------------------------------------------------------------------    
+//敌人枪声
+public class M4a1SoundController : MonoBehaviour
+{
+    public AudioClip Shoot;
+    public AudioClip clipin;
+    AudioSource m4a1Audio;//敌人枪支音效源
+
+    void Awake()
+    {
+        m4a1Audio = gameObject.AddComponent<AudioSource>();
+        m4a1Audio.loop = false;
+        m4a1Audio.playOnAwake = false;
+        m4a1Audio.clip = Shoot;
+        m4a1Audio.volume = 1.0f;
+    }
+
+    public void M4a1ShootSound()
+    {
+        if (!GameData.isSound)
+            return;
+
+        // The enemy fires ten shots a second; a shot restarts the sound only past 0.11 seconds.
+        if (!m4a1Audio.isPlaying || m4a1Audio.time > 0.11)
+        {
+            m4a1Audio.clip = Shoot;
+            m4a1Audio.Play();
+        }
+    }
+
+    public void M4a1ClipSound()
+    {
+        if (!GameData.isSound)
+            return;
+        m4a1Audio.clip = clipin;
+        m4a1Audio.Play();
+    }
+}
