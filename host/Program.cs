@@ -27,6 +27,7 @@ public static class Program
 				if (!Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)))
 				{
 					Console.WriteLine("unknown command: " + line.Trim());
+					Console.WriteLine();
 					continue;
 				}
 			}
@@ -108,7 +109,14 @@ public static class Program
 		foreach (GUITexture t in Active<GUITexture>())
 			Console.WriteLine(t.name + " at: (" + (t.pixelInset.x + t.pixelInset.width / 2) + ", " + (t.pixelInset.y + t.pixelInset.height / 2) + ")");
 		if (GameData.gameState == GameState.GAMEPLAY || GameData.gameState == GameState.GAMEOVER) PrintPlay();
-		if (AudioSource.started.Count > 0) Console.WriteLine("sounds: " + string.Join(", ", AudioSource.started));
+		// A sound started again right after itself is counted, not repeated.
+		List<string> sounds = new List<string>();
+		for (int i = 0, n; i < AudioSource.started.Count; i += n)
+		{
+			for (n = 1; i + n < AudioSource.started.Count && AudioSource.started[i + n] == AudioSource.started[i]; n++) { }
+			sounds.Add(AudioSource.started[i] + (n > 1 ? " x" + n : ""));
+		}
+		if (sounds.Count > 0) Console.WriteLine("sounds: " + string.Join(", ", sounds));
 		AudioSource.started.Clear();
 		Console.WriteLine();
 	}
@@ -121,13 +129,13 @@ public static class Program
 		string weapon = player.weapons.First(w => w.active).name;
 		Console.WriteLine("player: life " + Player.lifeValue.ToString("0.#") + ", " + weapon + " " + GameData.gunBullets[GameData.curSelectedGun] + " in magazine, "
 			+ GameData.gunsBulletsClip[GameData.curSelectedGun] + " clips, sight " + (Player.bSight ? "on" : "off") + ", fov " + camera.fov.ToString("0.0")
-			+ (player.bSquat ? ", crouching" : "") + ", height " + GameSniper.player.position.y.ToString("0.00")
+			+ (player.bSquat ? ", crouching" : "") + (Player.bPressedFireBtn ? ", firing" : "") + ", height " + GameSniper.player.position.y.ToString("0.00")
 			+ ", turned " + Signed(view.eulerAngles.y).ToString("0.0") + ", tilted " + Signed(view.eulerAngles.x).ToString("0.0"));
 		foreach (GangsterCS g in Active<GangsterCS>().Where(g => g.tag == "Gangsters"))
 		{
 			Vector3 to = g.transform.position - view.position;
 			float bearing = Signed(Quaternion.LookRotation(new Vector3(to.x, 0, to.z)).eulerAngles.y - view.eulerAngles.y);
-			Console.WriteLine("enemy: " + g.gState + " " + (g.animation.clip ?? "-") + ", bearing " + bearing.ToString("0") + ", distance " + to.magnitude.ToString("0.0"));
+			Console.WriteLine("enemy: " + g.gState + " " + (g.animation.clip ?? "-") + ", bearing " + bearing.ToString("0.0") + ", distance " + to.magnitude.ToString("0.0"));
 		}
 	}
 

@@ -34,8 +34,7 @@ public static class SceneBuilder
 		MessengerInternal.eventTable.Clear();
 		shared = new Dictionary<string, GameObject>();
 		panels = new List<GameObject>();
-		foreach (string root in roots) shared[root] = Panel(root, null);
-		foreach (string page in pages) shared[page] = Panel(page, shared["storeObj"].transform);
+		foreach (string root in roots) Shared(root);
 
 		new GameObject("GameData").AddComponent<GameData>();
 		BuildPlayer(sniper);
@@ -121,7 +120,7 @@ public static class SceneBuilder
 		return g;
 	}
 
-	/// <summary>Map prefabs, tagged MAP, with the enemies' points in a line in front of the player.</summary>
+	/// <summary>Map prefabs, tagged MAP, with the enemies' points spread in front of the player.</summary>
 	static GameObject[] BuildMaps(int count, bool sniper)
 	{
 		GameObject[] maps = new GameObject[count];
@@ -130,8 +129,10 @@ public static class SceneBuilder
 			maps[i] = Scene.Prefab(new GameObject("Map" + (i + 1)));
 			maps[i].tag = "MAP";
 			int pos = sniper ? 4 : lineFireMapPos[i];
-			foreach (int z in new[] { 12, 16, 20 }) Child("GangstersPoint", maps[i].transform, new Vector3(0, 0, z)).tag = "GangstersPoint" + pos;
-			foreach (int z in new[] { 14, 18 }) Child("GangstersHidePoint", maps[i].transform, new Vector3(0, 0, z)).tag = "GangstersHidePoint" + pos;
+			foreach (Vector3 p in new[] { new Vector3(-3, 0, 12), new Vector3(0, 0, 16), new Vector3(3, 0, 20) })
+				Child("GangstersPoint", maps[i].transform, p).tag = "GangstersPoint" + pos;
+			foreach (Vector3 p in new[] { new Vector3(4, 0, 14), new Vector3(-4, 0, 18) })
+				Child("GangstersHidePoint", maps[i].transform, p).tag = "GangstersHidePoint" + pos;
 		}
 		return maps;
 	}
@@ -142,6 +143,14 @@ public static class SceneBuilder
 		g.transform.parent = parent;
 		g.transform.localPosition = localPosition;
 		return g;
+	}
+
+	/// <summary>A screen root, or a page of the store (the paid-coins panel is part of the shop page).</summary>
+	static GameObject Shared(string name)
+	{
+		if (!shared.ContainsKey(name))
+			shared[name] = Panel(name, roots.Contains(name) ? null : Shared(name == "iabObj" ? "shopObj" : "storeObj").transform);
+		return shared[name];
 	}
 
 	static GameObject Panel(string name, Transform parent)
@@ -164,7 +173,7 @@ public static class SceneBuilder
 		{
 			if (f.DeclaringType.Namespace == "UnityEngine" || f.GetValue(c) != null) continue;
 			string page = root == "storeObj" && storePage.ContainsKey(f.Name) ? storePage[f.Name] : root;
-			Transform under = parent ?? (page == null ? null : shared[page].transform);
+			Transform under = parent ?? (page == null ? null : Shared(page).transform);
 			if (f.FieldType.IsArray)
 			{
 				Array items = Array.CreateInstance(f.FieldType.GetElementType(), arrayLength[f.Name]);
@@ -187,7 +196,7 @@ public static class SceneBuilder
 			return asset;
 		}
 		if (type == typeof(Light)) parent = null;
-		if (type == typeof(GameObject)) return shared.ContainsKey(name) ? shared[name] : Panel(name, parent);
+		if (type == typeof(GameObject)) return roots.Contains(name) || pages.Contains(name) ? Shared(name) : Panel(name, parent);
 		if (type == typeof(Transform)) return Child(name, parent, Vector3.zero).transform;
 		if (typeof(Component).IsAssignableFrom(type)) return Child(name, parent, Vector3.zero).AddComponent(type);
 		return null;
