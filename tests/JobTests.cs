@@ -136,6 +136,6 @@ public class JobTests
 		again.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn");
 		Assert.StartsWith("life 100, AK47 0 in magazine, 30 clips", again.Get("player"));
 		again.Do("wait 1", "ResponsePlayBtn SwitchBtn");
-		Assert.StartsWith("life 100, AWP2 ", again.Get("player"));
+		Assert.Contains(", AWP2 0 in magazine, 2 clips", again.Get("player"));
 	}
 }
