@@ -138,4 +138,168 @@ public class JobTests
 		again.Do("wait 1", "ResponsePlayBtn SwitchBtn");
 		Assert.Contains(", AWP2 0 in magazine, 2 clips", again.Get("player"));
 	}
+
+	static GameProcess Round(string dataHome = null, string scene = null)
+	{
+		GameProcess g = new GameProcess(scene, dataHome);
+		g.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn");
+		return g;
+	}
+
+	static string[] Sounds(string screen, string source)
+	{
+		string line = screen.Split('\n').FirstOrDefault(l => l.StartsWith("sounds: ")) ?? "sounds: ";
+		return line.Substring(8).Split(", ").Where(s => s.StartsWith(source + " ")).Select(s => s.Substring(source.Length + 1).Split(" x")[0]).ToArray();
+	}
+
+	[Fact]
+	public void ARoundStartsWithThePlayScreenAndAWaveOfEnemies()
+	{
+		using GameProcess g = Round();
+		Assert.Equal(new[] { "playObj", "backObj", "switchObj", "nohideObj" }, g.Shown);
+		Assert.Equal("0/10", g.Get("gunClip"));
+		Assert.Equal("5", g.Get("medicalCount"));
+		Assert.Equal("1800", g.Get("coinsCount"));
+		Assert.Equal("1.00", g.Get("bloodValue"));
+		Assert.Equal("10", g.Get("gCount"));
+		Assert.Equal("4", g.Get("killCount"));
+		Assert.Equal("Wave 1", g.Get("wave"));
+		Assert.Equal(3, g.Enemies.Length);
+	}
+
+	[Fact]
+	public void PlayButtonsReloadJumpSightCrouchAndSwitch()
+	{
+		using GameProcess g = Round();
+		g.Do("ResponsePlayBtn ReloadBtn");
+		Assert.Equal("30/9", g.Get("gunClip"));
+		g.Do("ResponsePlayBtn JumpBtn", "wait 0.3");
+		Assert.NotEqual("0.00", g.Get("player").Split("height ")[1].Split(',')[0]);
+		g.Do("wait 1");
+		Assert.Contains("height 0.00", g.Get("player"));
+		g.Do("ResponsePlayBtn SlightBtn");
+		Assert.Contains("sight on, fov 27.5", g.Get("player"));
+		Assert.Equal(new[] { "playObj", "nohideObj" }, g.Shown);
+		g.Do("slider cameraFovS 0.2");
+		Assert.Contains("fov 12.4", g.Get("player"));
+		g.Do("ResponsePlayBtn SlightBtn", "ResponsePlayBtn ShootBtn");
+		Assert.Contains("sight off, fov 60.0, crouching", g.Get("player"));
+		Assert.Contains("hideObj", g.Shown);
+		g.Do("ResponsePlayBtn HideBtn");
+		Assert.DoesNotContain("crouching", g.Get("player"));
+		g.Do("ResponsePlayBtn SwitchBtn");
+		Assert.Contains(", AWP2 ", g.Get("player"));
+		Assert.Equal("0/2", g.Get("gunClip"));
+	}
+
+	[Fact]
+	public void SwitchingGoesMachineGunSniperPistolGrenadeOnceASecond()
+	{
+		using GameProcess g = Round(GameProcess.Saved("defensePower i 30000"));
+		foreach (string gun in new[] { "AWP2", "DESERTEAGLE", "BOMB", "MP7" })
+		{
+			g.Do("wait 1", "ResponsePlayBtn SwitchBtn", "ResponsePlayBtn SwitchBtn");
+			Assert.Contains(", " + gun + " ", g.Get("player"));
+		}
+	}
+
+	[Fact]
+	public void PlayButtonsBuyClipsMedkitsAndGrenades()
+	{
+		using GameProcess g = Round(GameProcess.Saved("coinCount i 1000", "medical i 0"));
+		g.Do("wait 0.6");
+		Assert.Equal("red", g.Get("medicalSS"));
+		g.Do("ResponsePlayBtn ClipBtn");
+		Assert.Equal("0/15", g.Get("gunClip"));
+		Assert.Equal("600", g.Get("coinsCount"));
+		g.Do("ResponsePlayBtn MedicalBtn");
+		Assert.Equal("5", g.Get("medicalCount"));
+		Assert.Equal("300", g.Get("coinsCount"));
+		g.Do("ResponsePlayBtn GenageBtn");
+		Assert.Contains(", BOMB ", g.Get("player"));
+		g.Do("ResponsePlayBtn GenageBtn");
+		Assert.Equal("15", g.Get("gCount"));
+		Assert.Equal("0", g.Get("coinsCount"));
+		g.Do("ResponsePlayBtn ClipBtn");
+		Assert.Equal("0", g.Get("coinsCount"));
+	}
+
+	[Fact]
+	public void AClipPurchaseTakesWhatTheCoinsAllow()
+	{
+		using GameProcess g = Round(GameProcess.Saved("coinCount i 250"));
+		g.Do("ResponsePlayBtn ClipBtn");
+		Assert.Equal("0/13", g.Get("gunClip"));
+		Assert.Equal("10", g.Get("coinsCount"));
+		Assert.Equal("+3/-240 coins", g.Get("enemyMsg"));
+	}
+
+	[Fact]
+	public void AMedkitHealsFortyUpToFullLifeAndIsKeptAtFullLife()
+	{
+		using GameProcess g = Round();
+		g.Do("ResponsePlayBtn MedicalBtn");
+		Assert.Equal("5", g.Get("medicalCount"));
+		g.Do("wait 1.5");
+		float life = float.Parse(g.Get("player").Split(',')[0].Substring(5), System.Globalization.CultureInfo.InvariantCulture);
+		Assert.InRange(life, 1, 99);
+		g.Do("ResponsePlayBtn MedicalBtn");
+		Assert.Equal("4", g.Get("medicalCount"));
+		Assert.StartsWith("life " + Math.Min(100, life + 40).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + ",", g.Get("player"));
+	}
+
+	[Fact]
+	public void BackToTheMenuRemovesTheEnemiesAndSavesTheAmmo()
+	{
+		using GameProcess g = Round();
+		g.Do("ResponsePlayBtn ReloadBtn", "fire", "wait 0.6", "fire off");
+		Assert.Equal("28/9", g.Get("gunClip"));
+		Assert.Contains("[phone] show an ad", g.Do("ResponsePlayBtn BackBtn"));
+		Assert.Equal(new[] { "menuObj", "mapObjs0", "mapObjs1", "unlocks1" }, g.Shown);
+		g.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn");
+		Assert.Equal(3, g.Enemies.Length);
+		using GameProcess again = Round(g.DataHome);
+		Assert.Equal("28/9", again.Get("gunClip"));
+	}
+
+	[Fact]
+	public void EnemiesMoveFireReloadAndKillThePlayer()
+	{
+		using GameProcess g = Round(GameProcess.Saved("defensePower i 30000"));
+		string[] before = g.Enemies;
+		string screen = g.Do("wait 8");
+		// Bearing and distance: one at least has moved.
+		Assert.NotEqual(before.Select(e => e.Split(", ", 2)[1]), g.Enemies.Select(e => e.Split(", ", 2)[1]));
+		Assert.Contains("Shoot", Sounds(screen, "Gangster(Clone)"));
+		Assert.Contains("clipin", Sounds(screen, "Gangster(Clone)"));
+		Assert.DoesNotContain("life 100,", g.Get("player"));
+		g.Do("wait 30");
+		Assert.Equal("YOU FAIL!", g.Get("result"));
+		Assert.StartsWith("life 0,", g.Get("player"));
+		Assert.Equal("0.00", g.Get("bloodValue"));
+	}
+
+	[Fact]
+	public void ThePlayerKillsEveryWaveAndWins()
+	{
+		// A strong defense keeps the player alive through both waves.
+		using GameProcess g = Round(GameProcess.Saved("defensePower i 30000"));
+		g.Do("ResponsePlayBtn ReloadBtn");
+		bool blood = false, wave2 = false;
+		for (int i = 0; i < 60 && g.Get("result") == null; i++)
+		{
+			g.Aim();
+			g.Do("fire", "wait 0.5");
+			blood |= g.Get("enemyBlood") != null;
+			wave2 |= g.Get("wave") == "Wave 2";
+			if (g.Get("enemyMsg") != null) Assert.Matches(@"^(Headshot! )?\+1[36] coins$", g.Get("enemyMsg"));
+		}
+		g.Do("wait 2.5");
+		Assert.True(blood && wave2);
+		Assert.Equal("YOU WIN!", g.Get("result"));
+		Assert.Equal("4", g.Get("kills"));
+		Assert.Equal("0", g.Get("killCount"));
+		Assert.Equal(1800 + 4 * 16, g.Coins);
+		Assert.NotEqual("0", g.Get("headShots"));
+	}
 }
