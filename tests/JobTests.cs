@@ -302,4 +302,113 @@ public class JobTests
 		Assert.Equal(1800 + 4 * 16, g.Coins);
 		Assert.NotEqual("0", g.Get("headShots"));
 	}
+
+	[Fact]
+	public void GameOverShowsTheResultAsksForARatingAtMostThreeTimesThenAnAd()
+	{
+		using GameProcess g = Round(GameProcess.Saved("rateCount i 2"));
+		string screen = "";
+		for (int i = 0; i < 60 && g.Get("result") == null; i++) screen = g.Do("wait 0.5");
+		Assert.Equal("YOU FAIL!", g.Get("result"));
+		Assert.Equal("0", g.Get("kills"));
+		Assert.Equal("0", g.Get("headShots"));
+		Assert.Contains("[phone] ask for a rating", screen);
+		Assert.DoesNotContain("[phone] show an ad", screen);
+		Assert.Contains("[phone] show an ad", g.Do("wait 1.5"));
+		g.Do("ResponseGameOverBtn RestartBtn");
+		Assert.DoesNotContain("gameOverObj", g.Shown);
+		Assert.StartsWith("life 100,", g.Get("player"));
+		Assert.Equal(3, g.Enemies.Length);
+		screen = g.Do("wait 30");
+		Assert.Equal("YOU FAIL!", g.Get("result"));
+		Assert.DoesNotContain("[phone] ask for a rating", screen);
+		g.Do("ResponseGameOverBtn ShopBtn");
+		Assert.Contains(g.Get("state").Split(' ')[0], new[] { "GAMESWITCHWEAPONS", "GAMESETTING" });
+		Assert.DoesNotContain("playObj", g.Shown);
+	}
+
+	[Fact]
+	public void TouchShowsTheJoystickTurnsTheViewAndLetsGoOfFire()
+	{
+		using GameProcess g = Round(GameProcess.Saved("defensePower i 30000"));
+		g.Do("touch 1 down 100 100");
+		Assert.Equal("(100, 100)", g.Get("joyStick at"));
+		Assert.Equal("(100, 100)", g.Get("joyStickBg at"));
+		g.Do("touch 1 up 100 100");
+		Assert.Null(g.Get("joyStick at"));
+		// Sensitivity 0.18 at field of view 60: 100 pixels turn 18 degrees.
+		g.Do("touch 2 down 500 240", "touch 2 move 600 240", "touch 2 up 600 240");
+		Assert.Contains("turned 18.0, tilted 0.0", g.Get("player"));
+		// In the sight (field of view 27.5) the same drag turns less.
+		g.Do("ResponsePlayBtn SlightBtn", "touch 2 down 500 240", "touch 2 move 400 300", "touch 2 up 400 300");
+		Assert.Contains("turned 9.8, tilted -5.0", g.Get("player"));
+		g.Do("fire");
+		Assert.Contains("firing", g.Get("player"));
+		g.Do("touch 3 down 600 300", "touch 3 up 600 300");
+		Assert.DoesNotContain("firing", g.Get("player"));
+	}
+
+	[Fact]
+	public void TheBackKeyDoesWhatEachScreensBackButtonDoes()
+	{
+		using GameProcess g = new GameProcess();
+		Assert.Contains("[phone] ask whether to exit", g.Do("key Escape"));
+		g.Do("MenuBtnResponse SettingBtn", "key Escape");
+		Assert.Equal("GAMEMENU", g.Get("state").Split(' ')[0]);
+		g.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn");
+		Assert.Contains("[phone] show an ad", g.Do("key Escape"));
+		Assert.Equal(new[] { "menuObj", "mapObjs0", "mapObjs1", "unlocks1" }, g.Shown);
+		g.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn", "wait 30", "key Escape");
+		Assert.Contains(g.Get("state").Split(' ')[0], new[] { "GAMESWITCHWEAPONS", "GAMESETTING" });
+	}
+
+	[Fact]
+	public void WeaponSoundsPlayInTheirOrder()
+	{
+		using GameProcess g = Round(GameProcess.Saved("defensePower i 30000"));
+		g.Do("ResponsePlayBtn ReloadBtn");
+		Assert.Equal(new[] { "forearm", "clipout", "clipin", "boltslap" }, Sounds(g.Do("wait 4"), "MP7"));
+		Assert.Equal(new[] { "Shoot" }, Sounds(g.Do("fire"), "MP7"));
+		g.Do("fire off", "ResponsePlayBtn SwitchBtn", "ResponsePlayBtn ReloadBtn");
+		Assert.Equal(new[] { "clipout", "clipin", "boltpull" }, Sounds(g.Do("wait 3"), "AWP2"));
+		Assert.Equal(new[] { "Shoot" }, Sounds(g.Do("fire"), "AWP2"));
+		string screen = g.Do("fire off", "wait 0.6");
+		Assert.Equal(new[] { "boltpull" }, Sounds(screen, "AWP2"));
+		Assert.Contains("Shoot", Sounds(screen, "Gangster(Clone)"));
+	}
+
+	[Fact]
+	public void TheSniperScreensRunTheMenuStorePagesAndARound()
+	{
+		using GameProcess g = new GameProcess("Sniper", GameProcess.Saved("defensePower i 30000"));
+		Assert.Equal(new[] { "menuObj" }, g.Shown);
+		g.Do("MenuBtnResponse PlayBtn");
+		Assert.Equal(new[] { "storeObj", "levelObj", "mapSelected" }, g.Shown);
+		Assert.Equal("mapss0", g.Get("mapSelected on"));
+		g.Do("ResponseStoreBtn Map3Btn");
+		Assert.Equal("mapss2", g.Get("mapSelected on"));
+		g.Do("ResponseStoreBtn CoinsBtn");
+		Assert.Equal(new[] { "storeObj", "shopObj" }, g.Shown);
+		g.Do("ResponseStoreBtn SettingsBtn");
+		Assert.Equal("0.15", g.Get("sensitivity"));
+		Assert.Equal("0.00", g.Get("intelligentUISlider"));
+		g.Do("ResponseStoreBtn WeaponsBtn");
+		Assert.Contains("weaponObj", g.Shown);
+		g.Do("ResponseStoreBtn PlayBtn");
+		Assert.Contains("descObj", g.Shown);
+		Assert.Equal("100/100", g.Get("bloodV"));
+		Assert.Equal(3, g.Enemies.Length);
+		g.Do("wait 6");
+		Assert.DoesNotContain("descObj", g.Shown);
+		g.Do("wait 40");
+		Assert.Equal("YOU FAIL!", g.Get("result"));
+		Assert.Contains("gameOverObj", g.Shown);
+	}
+
+	[Fact]
+	public void TheSniperHelpPanelStaysHiddenAfterThreeRounds()
+	{
+		using GameProcess g = Round(GameProcess.Saved("descCount i 3"), "Sniper");
+		Assert.DoesNotContain("descObj", g.Shown);
+	}
 }
