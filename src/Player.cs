@@ -176,5 +176,7 @@ public class Player : MonoBehaviour {
 		lifeValue = 100;
 		bGameOver = false;
 		bSight = false;
+		// The store may have equipped another gun since the last round.
+		switchWeapon(GameData.curSelectedGun);
 	}
 }
