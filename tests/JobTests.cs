@@ -132,6 +132,8 @@ public class JobTests
 		g.Do("ResponseWeaponsBtn BuyBullet", "ResponseWeaponsBtn W_Next", "ResponseWeaponsBtn WeaponW5", "ResponseWeaponsBtn UnlockBtn");
 		Assert.Equal(200, g.Coins);
 		Assert.Contains("wlocks0", g.Shown);
+		g.Do("ResponseStoreBtn PlayBtn");
+		Assert.StartsWith("life 100, AK47 0 in magazine, 30 clips", g.Get("player"));
 		using GameProcess again = new GameProcess(dataHome: g.DataHome);
 		again.Do("MenuBtnResponse PlayBtn", "ResponseStoreBtn PlayBtn");
 		Assert.StartsWith("life 100, AK47 0 in magazine, 30 clips", again.Get("player"));
