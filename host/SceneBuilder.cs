@@ -70,7 +70,6 @@ public static class SceneBuilder
 		Find<GUITexture>("joyStick").gameObject.AddComponent<Joystick>();
 		foreach (string name in hiddenAtStart) Find<Component>(name).gameObject.active = false;
 
-		new GameObject("dLight").AddComponent<Light>();
 		Scene.EndLoad();
 		Scene.Frame();
 	}

@@ -81,6 +81,11 @@ public class JobTests
 			Assert.Contains("[phone] " + line, said);
 		Assert.Equal(3, said.Split('\n').Count(l => l.StartsWith("[phone] show ") && l.EndsWith(" ad")));
 		Assert.Equal(1800, g.Coins);
+		g.Do("ResponseStoreBtn PlayBtn", "wait 30");
+		Assert.Contains("[phone] share the game", g.Do("ResponseGameOverBtn ShareBtn"));
+		Assert.Contains("[phone] ask for a rating", g.Do("ResponseGameOverBtn RateBtn"));
+		Assert.Contains("[phone] open the pro game's store page", g.Do("ResponseGameOverBtn ProGameBtn"));
+		Assert.Equal(1800, g.Coins);
 	}
 
 	[Fact]
