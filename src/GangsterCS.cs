@@ -719,6 +719,16 @@ public class GangsterCS : MonoBehaviour
 		if (gState != GangsterStateCS.Die) {
 						if (gState != GangsterStateCS.Fighting)
 						{
+								// Moving into fighting frees a hide or walk slot and takes a fighting one;
+								// Reload and FindingPlayer already hold theirs.
+								if (gState == GangsterStateCS.Hide || gState == GangsterStateCS.ReadyFight) {
+										hasHideGCount--;
+								} else if (gState == GangsterStateCS.RandomWalk) {
+										hasRandomWalkGCount--;
+								}
+								if (gState != GangsterStateCS.Reload && gState != GangsterStateCS.FindingPlayer) {
+										hasFightingGCount++;
+								}
 								gState= GangsterStateCS.Fighting;
 						}
 						Killed (bHitHead);

@@ -69,7 +69,7 @@ public class StoreLineFire : MonoBehaviour {
                 gCount.text =  string.Empty + GameData.gCount_CustomMode;
                 // Keeps the slider at whole hundredths, e.g. sensitivity 0.53 gives slider 0.50;
                 // OnSensitivity reverses this.
-                sensitivity.sliderValue =(int)((GameData.sensitivityValue - 0.03f)*100) *0.01f;
+                sensitivity.sliderValue =Mathf.RoundToInt((GameData.sensitivityValue - 0.03f)*100) *0.01f;
                 // terroristsIntelligent 1..101 maps to slider 0..1, e.g. 51 gives 0.5.
                 intelligentUISlider.sliderValue = (int)(GameData.terroristsIntelligent - 1f)*0.01f;
                 break;
@@ -223,15 +223,16 @@ public class StoreLineFire : MonoBehaviour {
 
     public void OnSensitivity()
     {
-        // Truncates the slider to hundredths and adds 0.03, e.g. 0.507 gives 0.53.
-        GameData.sensitivityValue = 0.03f + (int)(sensitivity.sliderValue*100)*0.01f ;
+        // Truncates the slider to hundredths and adds 0.03, e.g. 0.507 gives 0.53; the 0.001 keeps a
+        // float just under a whole hundredth, such as 0.15 * 100, from losing a step.
+        GameData.sensitivityValue = 0.03f + (int)(sensitivity.sliderValue*100 + 0.001f)*0.01f ;
         sensitivityLabel.text = "Adjust Sensitivity:" + GameData.sensitivityValue;
     }
 
     public void OnIntelligent()
     { 
         // The slider gives a whole-number level from 1 to 101, e.g. 0.5 gives 51.
-        GameData.terroristsIntelligent =  1f + (int)(intelligentUISlider.sliderValue * 100);
+        GameData.terroristsIntelligent =  1f + (int)(intelligentUISlider.sliderValue * 100 + 0.001f);
         intelligent.text = "Terrorist Intelligent:"+ GameData.terroristsIntelligent;
     }
 

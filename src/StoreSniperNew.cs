@@ -140,7 +140,7 @@ public class StoreSniperNew : MonoBehaviour {
             ShowStore(GameState.GAMESETTING);
             // Inverse of OnSensitivity: the stored value minus 0.03 becomes the slider value in
             // hundredths, so 0.53 gives 0.5.
-            sensitivity.sliderValue = (int)((GameData.sensitivityValue - 0.03f) * 100) * 0.01f;//灵敏度赋值
+            sensitivity.sliderValue = Mathf.RoundToInt((GameData.sensitivityValue - 0.03f) * 100) * 0.01f;//灵敏度赋值
             intelligentUISlider.sliderValue = (int)((GameData.terroristsIntelligent - 1) ) * 0.01f;//恐怖份子智慧赋值
         }
 
@@ -270,8 +270,8 @@ public class StoreSniperNew : MonoBehaviour {
     {
 
         // The slider is cut to hundredths and offset by 0.03, so 0.456 gives 0.48 and the range is
-        // 0.03..1.03.
-        GameData.sensitivityValue = 0.03f + (int)(sensitivity.sliderValue * 100) * 0.01f;//返回灵敏度的值
+        // 0.03..1.03; the 0.001 keeps a float just under a whole hundredth from losing a step.
+        GameData.sensitivityValue = 0.03f + (int)(sensitivity.sliderValue * 100 + 0.001f) * 0.01f;//返回灵敏度的值
         sensitivityLabel.text = "Adjust Sensitivity:" + GameData.sensitivityValue;
     }
 
@@ -279,7 +279,7 @@ public class StoreSniperNew : MonoBehaviour {
     {
 
         // Intelligence runs 1..101 in whole steps; 0.5 on the slider gives 51.
-        GameData.terroristsIntelligent = 1 + (int)(intelligentUISlider.sliderValue * 100);//返回智慧值的值
+        GameData.terroristsIntelligent = 1 + (int)(intelligentUISlider.sliderValue * 100 + 0.001f);//返回智慧值的值
         intelligent.text = "Terrorist Intelligent:" + GameData.terroristsIntelligent;
     }
 

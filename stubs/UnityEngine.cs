@@ -481,6 +481,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public static class Random

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>The parts that need no scene: SettingR, GameData's Buy and the Messenger.</summary>
+/// <summary>SettingR, GameData's Buy, the Messenger, and the enemies' shared state quotas in a loaded scene.</summary>
 public class InProcessTests
 {
 	static readonly string home = Directory.CreateTempSubdirectory("game").FullName;
@@ -63,5 +63,28 @@ public class InProcessTests
 		Messenger.RemoveListener("test.once", handler);
 		Assert.Equal("BroadcastException", Assert.ThrowsAny<Exception>(() => Messenger.Broadcast("test.once", MessengerMode.REQUIRE_LISTENER)).GetType().Name);
 		Messenger<int>.AddListener("test.once", n => { });
+	}
+
+	[Theory]
+	[InlineData(GangsterStateCS.Idle, 0, 0, 0)]
+	[InlineData(GangsterStateCS.Hide, 0, 1, 0)]
+	[InlineData(GangsterStateCS.RandomWalk, 0, 0, 1)]
+	[InlineData(GangsterStateCS.FindingPlayer, 1, 0, 0)]
+	public void AnEnemyShotDeadFreesTheQuotaSlotItHeld(GangsterStateCS state, int fighting, int hide, int walk)
+	{
+		SceneBuilder.Load(false);
+		Messenger<string>.Broadcast("MenuBtnResponse", "PlayBtn");
+		Messenger<string>.Broadcast("ResponseStoreBtn", "PlayBtn");
+		UnityEngine.Scene.Frame();
+		GangsterCS enemy = UnityEngine.GameObject.FindGameObjectsWithTag("Gangsters")[0].GetComponent<GangsterCS>();
+		GangsterCS.ResetGangster();
+		enemy.gState = state;
+		GangsterCS.hasFightingGCount = fighting;
+		GangsterCS.hasHideGCount = hide;
+		GangsterCS.hasRandomWalkGCount = walk;
+		GameData.curSelectedGun = 1;
+		enemy.SendMessage("ApplyDamage", true);
+		Assert.Equal(GangsterStateCS.Die, enemy.gState);
+		Assert.Equal((0, 0, 0), (GangsterCS.hasFightingGCount, GangsterCS.hasHideGCount, GangsterCS.hasRandomWalkGCount));
 	}
 }

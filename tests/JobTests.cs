@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -97,6 +98,7 @@ public class JobTests
 		g.Do("ResponseStoreBtn SettingsBtn", "ResponseStoreBtn TAdd");
 		Assert.Equal(new[] { "storeObj", "settingObj" }, g.Shown);
 		Assert.Equal("5", g.Get("gCount"));
+		Assert.Equal(0.18, double.Parse(g.Get("sensitivityLabel").Split(':')[1], CultureInfo.InvariantCulture), 5);
 		g.Do("slider sensitivity 0.5", "slider intelligentUISlider 0.5");
 		Assert.Equal("Adjust Sensitivity:0.53", g.Get("sensitivityLabel"));
 		Assert.Equal("Terrorist Intelligent:51", g.Get("intelligent"));
@@ -107,6 +109,11 @@ public class JobTests
 		using GameProcess again = new GameProcess(dataHome: g.DataHome);
 		again.Do("MenuBtnResponse SettingBtn");
 		Assert.Equal("5", again.Get("gCount"));
+		// Entering the settings page keeps the saved values.
+		using GameProcess saved = new GameProcess(dataHome: GameProcess.Saved("sensitivityValue f 0.53", "terroristsIntelligent f 6"));
+		saved.Do("MenuBtnResponse SettingBtn");
+		Assert.Equal(("0.50", "Adjust Sensitivity:0.53"), (saved.Get("sensitivity"), saved.Get("sensitivityLabel")));
+		Assert.Equal(("0.05", "Terrorist Intelligent:6"), (saved.Get("intelligentUISlider"), saved.Get("intelligent")));
 	}
 
 	[Theory]
@@ -387,7 +394,7 @@ public class JobTests
 	[Fact]
 	public void TheSniperScreensRunTheMenuStorePagesAndARound()
 	{
-		using GameProcess g = new GameProcess("Sniper", GameProcess.Saved("defensePower i 30000"));
+		using GameProcess g = new GameProcess("Sniper", GameProcess.Saved("defensePower i 30000", "sensitivityValue f 0.08"));
 		Assert.Equal(new[] { "menuObj" }, g.Shown);
 		g.Do("MenuBtnResponse PlayBtn");
 		Assert.Equal(new[] { "storeObj", "levelObj", "mapSelected" }, g.Shown);
@@ -397,7 +404,7 @@ public class JobTests
 		g.Do("ResponseStoreBtn CoinsBtn");
 		Assert.Equal(new[] { "storeObj", "shopObj" }, g.Shown);
 		g.Do("ResponseStoreBtn SettingsBtn");
-		Assert.Equal("0.15", g.Get("sensitivity"));
+		Assert.Equal(("0.05", "Adjust Sensitivity:0.08"), (g.Get("sensitivity"), g.Get("sensitivityLabel")));
 		Assert.Equal("0.00", g.Get("intelligentUISlider"));
 		g.Do("ResponseStoreBtn WeaponsBtn");
 		Assert.Contains("weaponObj", g.Shown);
