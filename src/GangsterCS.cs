@@ -178,7 +178,7 @@ public class GangsterCS : MonoBehaviour
 			DoFindingPlayerAi();
 			break;
 		case GangsterStateCS.RandomWalk:
-			DoRandowWalkAi();
+			DoRandomWalkAi();
 			break;
 		}
 	}
@@ -279,7 +279,7 @@ public class GangsterCS : MonoBehaviour
 			}
 		}
 	}
-	private void DoRandowWalkAi(){
+	private void DoRandomWalkAi(){
 		
 		if(!randomWalkTarget){
 			GameObject target;

@@ -179,9 +179,9 @@ public class PlayLineFire : MonoBehaviour {
             GameData.saveGunBullets();
            
 
-            GameObject[] Gangstersitem = GameObject.FindGameObjectsWithTag("GangstersDeath");
+            GameObject[] gangsterObjs = GameObject.FindGameObjectsWithTag("GangstersDeath");
 
-            foreach (GameObject g in Gangstersitem)
+            foreach (GameObject g in gangsterObjs)
             {
 
                 Destroy(g.gameObject);
@@ -189,9 +189,9 @@ public class PlayLineFire : MonoBehaviour {
 
             
 
-            Gangstersitem = GameObject.FindGameObjectsWithTag("Gangsters");
+            gangsterObjs = GameObject.FindGameObjectsWithTag("Gangsters");
 
-            foreach (GameObject g in Gangstersitem)
+            foreach (GameObject g in gangsterObjs)
             {
 
                 Destroy(g.gameObject);

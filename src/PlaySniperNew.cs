@@ -69,13 +69,13 @@ public class PlaySniperNew : MonoBehaviour
         {
             cameraFovS.gameObject.SetActiveRecursively(true);
             switchObj.gameObject.SetActiveRecursively(false);
-            backObj.gameObject.SetActiveRecursively(false); ;
+            backObj.gameObject.SetActiveRecursively(false);
         }
         if (!Player.bSight && cameraFovS.gameObject.active)
         {
             cameraFovS.gameObject.SetActiveRecursively(false);
             switchObj.gameObject.SetActiveRecursively(true);
-            backObj.gameObject.SetActiveRecursively(true); ;
+            backObj.gameObject.SetActiveRecursively(true);
         }
 
 

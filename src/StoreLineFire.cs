@@ -208,9 +208,9 @@ public class StoreLineFire : MonoBehaviour {
     /// </summary>
     private void CreateMap(int index)
     {
-        GameObject[] maps_2 = GameObject.FindGameObjectsWithTag("MAP");
+        GameObject[] oldMaps = GameObject.FindGameObjectsWithTag("MAP");
 
-        foreach (GameObject g in maps_2)
+        foreach (GameObject g in oldMaps)
         {
             Object.DestroyObject(g.gameObject);
         }

@@ -141,7 +141,7 @@ public class StoreSniperNew : MonoBehaviour {
             // Inverse of OnSensitivity: the stored value minus 0.03 becomes the slider value in
             // hundredths, so 0.53 gives 0.5.
             sensitivity.sliderValue = Mathf.RoundToInt((GameData.sensitivityValue - 0.03f) * 100) * 0.01f;//灵敏度赋值
-            intelligentUISlider.sliderValue = (int)((GameData.terroristsIntelligent - 1) ) * 0.01f;//恐怖份子智慧赋值
+            intelligentUISlider.sliderValue = (int)(GameData.terroristsIntelligent - 1) * 0.01f;//恐怖份子智慧赋值
         }
 
         //进入武器界面

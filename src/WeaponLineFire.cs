@@ -160,7 +160,7 @@ public class WeaponLineFire : MonoBehaviour {
 			}
 		}else if("UnlockBtn".Equals(btnname))
 		{
-			if(GameData.Buy("1",(GameData.gunsPrice[curSelectedGun]))!=0)
+			if(GameData.Buy("1",GameData.gunsPrice[curSelectedGun])!=0)
 			{
 				GameData.saveGunBActivate(curSelectedGun,true);
 				coins.text=string.Empty+GameData.coinCount;
